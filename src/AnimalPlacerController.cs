@@ -1165,13 +1165,13 @@ namespace GoogleARCore.Examples.HelloAR {
 
 		// This function starts the animation of the particular 3d object.
 		public void StartAnimation() {
-			animator.speed = 1f;
-			animator.Rebind();
+			animatorAnimals.speed = 1f;
+			animatorAnimals.Rebind();
 		}
 
 		// This function stops the animation of the particular 3d object.
 		public void StopAnimation() {
-			animator.speed = 200f;
+			animatorAnimals.speed = 200f;
 		}
 
 		// This function checks if the animation of particular object
