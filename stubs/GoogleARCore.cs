@@ -9,7 +9,7 @@ using UnityEngine;
 namespace GoogleARCore {
 	public enum SessionStatus { None = 0, Tracking = 100, LostTracking = 101, FatalError = 200, ErrorPermissionNotGranted = 202 }
 
-	public enum TrackingState { Tracking, Paused, Stopped }
+	public enum TrackingState { Tracking }
 
 	public enum TrackableQueryFilter { All }
 
@@ -53,11 +53,11 @@ namespace GoogleARCore {
 	}
 
 	public static class Frame {
-		// The nearest tracked plane that the ray through the screen point hits inside its extents, from either side.
+		// The nearest plane that the ray through the screen point hits inside its extents, from either side.
 		public static bool Raycast(float x, float y, TrackableHitFlags filter, out TrackableHit hitResult) {
 			hitResult = new TrackableHit();
 			Ray ray = Camera.main.ScreenPointToRay(new Vector2(x, y));
-			foreach (DetectedPlane plane in Session.planes.Where(p => p.TrackingState == TrackingState.Tracking)) {
+			foreach (DetectedPlane plane in Session.planes) {
 				Quaternion rotation = plane.CenterPose.rotation;
 				Vector3 normal = rotation * Vector3.up;
 				float distance = Vector3.Dot(plane.CenterPose.position - ray.origin, normal) / Vector3.Dot(ray.direction, normal);

@@ -7,7 +7,7 @@ using StbImageWriteSharp;
 using UnityEngine;
 
 public static class NativeGallery {
-	public enum Permission { Denied, Granted }
+	public enum Permission { Granted }
 
 	// The folder that stands for the gallery: a setting, which the tests point at a temporary folder.
 	public static string galleryFolder = Path.Combine(Path.GetTempPath(), "Gallery");

@@ -130,8 +130,8 @@ namespace UnityEngine {
 
 	// Not Unity's API: the host's side, which runs a frame as Unity's player loop does and clears the world between runs.
 	public static class PlayerLoop {
-		public const float deltaTime = 1f / 30;
-		public static float time;
+		internal const float deltaTime = 1f / 30;
+		internal static float time;
 		internal static readonly List<(MonoBehaviour target, string methodName, float time)> invokes = new List<(MonoBehaviour, string, float)>();
 		internal static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
 
@@ -298,10 +298,7 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class TooltipAttribute : Attribute {
-		public readonly string tooltip;
-
 		public TooltipAttribute(string tooltip) {
-			this.tooltip = tooltip;
 		}
 	}
 
@@ -312,7 +309,7 @@ namespace UnityEngine {
 	// One clip, whose normalised time advances with frame time × speed ÷ clip length while enabled.
 	public class Animator : Behaviour {
 		public float speed = 1;
-		// Set by the host: the clip's length in seconds.
+		// The clip's length in seconds.
 		public float clipLength = 1;
 		internal float normalizedTime;
 
