@@ -171,7 +171,7 @@ namespace UnityEngine {
 			GoogleARCore.Session.Status = default;
 		}
 
-		static IEnumerable<T> Active<T>() => GameObject.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
+		internal static IEnumerable<T> Active<T>() => GameObject.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
 
 		// An exception in a callback is logged and the frame goes on, as in Unity.
 		internal static void Send(Object target, string methodName, object value) {
@@ -231,7 +231,7 @@ namespace UnityEngine {
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
 			float nearest = maxDistance;
-			foreach (SphereCollider sphere in GameObject.scene.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<SphereCollider>()).Where(c => c != null)) {
+			foreach (SphereCollider sphere in PlayerLoop.Active<SphereCollider>()) {
 				Vector3 scale = sphere.transform.localScale;
 				float radius = sphere.radius * Math.Max(scale.x, Math.Max(scale.y, scale.z));
 				Vector3 toCentre = sphere.transform.position - ray.origin;
