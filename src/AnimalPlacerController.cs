@@ -67,6 +67,8 @@ namespace GoogleARCore.Examples.HelloAR {
 		/// </summary>
 		private bool m_IsQuitting = false;
 		private GameObject arObject;
+		// The anchor that the current 3dObject is a child of.
+		private Anchor anchor;
 		// The rate of rotation of the 3d Object.
 		private float rotationRate = 3f;
 
@@ -712,9 +714,14 @@ namespace GoogleARCore.Examples.HelloAR {
 							// Rotate the 3D Object by 180 degree in Y-axis.
 							arObject.transform.Rotate(0, k_ModelRotation, 0, Space.Self);
 
+							// The previous 3D Object's anchor is no longer needed.
+							if(anchor != null){
+								Destroy(anchor.gameObject);
+							}
+
 							// Create an anchor to allow ARCore to track the hitpoint as understanding of
 							// the physical world evolves.
-							var anchor = hit.Trackable.CreateAnchor(hit.Pose);
+							anchor = hit.Trackable.CreateAnchor(hit.Pose);
 
 							// Make 3D Object a child of the anchor.
 							arObject.transform.parent = anchor.transform;
@@ -1154,7 +1161,7 @@ namespace GoogleARCore.Examples.HelloAR {
 			texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 			texture.Apply();
 
-			NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(theTexture2D(), "KidsAR", imagename, null);
+			NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(texture, "KidsAR", imagename, null);
 
 			// This function re-enables the disabled plane.
 			onToggleplanes(true);
@@ -1177,7 +1184,7 @@ namespace GoogleARCore.Examples.HelloAR {
 		// This function checks if the animation of particular object
 		// is being played or not.
 		public bool AnimatorIsPlaying() {
-			return animatorAnimals.GetCurrentAnimatorStateInfo(0).length > animatorAnimals.GetCurrentAnimatorStateInfo(0).normalizedTime;
+			return 1.0f > animatorAnimals.GetCurrentAnimatorStateInfo(0).normalizedTime;
 		}
 
 		/// <summary>

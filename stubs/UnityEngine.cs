@@ -317,14 +317,14 @@ namespace UnityEngine {
 			normalizedTime = 0;
 		}
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = clipLength, normalizedTime = normalizedTime };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = normalizedTime };
 
 		// The one clip has no transitions.
 		public bool IsInTransition(int layerIndex) => false;
 	}
 
 	public struct AnimatorStateInfo {
-		public float length, normalizedTime;
+		public float normalizedTime;
 	}
 
 	public class AudioClip : Object {
