@@ -754,14 +754,13 @@ namespace GoogleARCore.Examples.HelloAR {
 			}			
 		}
 
-		void ChangeScaleDynamically(float verySmale, float hitDistance, float widenby) {
-			float verySmallScale = verySmale;
-			float smallScale = (verySmale * widenby);
-			float mediumScale = (verySmale * widenby * widenby);
-			float largeScale = (verySmale * widenby * widenby * widenby);
+		void ChangeScaleDynamically(float verySmallScale, float hitDistance, float widenby) {
+			float smallScale = (verySmallScale * widenby);
+			float mediumScale = (verySmallScale * widenby * widenby);
+			float largeScale = (verySmallScale * widenby * widenby * widenby);
 
 			if (hitDistance <= 0.40) {
-				arObject.transform.localScale = new Vector3(verySmale, verySmale, verySmale);
+				arObject.transform.localScale = new Vector3(verySmallScale, verySmallScale, verySmallScale);
 			}
 			else if(hitDistance > 0.40 && hitDistance <= 1.25){
 				arObject.transform.localScale = new Vector3(smallScale, smallScale, smallScale);
