@@ -83,7 +83,7 @@ namespace GoogleARCore.Examples.HelloAR {
 
 		// 3D Object Rotation
 		private int fingerCount;
-		private Vector3 startFingerPos;
+		private Vector3 fingerMovement;
 
 		// modelname
 		private string modelname = "ALLIGATOR";
@@ -151,12 +151,12 @@ namespace GoogleARCore.Examples.HelloAR {
 			_UpdateApplicationLifecycle();
 			Session.GetTrackables<DetectedPlane>(m_AllPlanes, TrackableQueryFilter.All);
 			// Becomes false once one or more planes are being tracked by the ARCore session.
-			bool planeFound = true;
+			bool searchingForPlanes = true;
 			for (int i = 0; i < m_AllPlanes.Count; i++)
 			{
 				if (m_AllPlanes[i].TrackingState == TrackingState.Tracking)
 				{
-					planeFound = false;
+					searchingForPlanes = false;
 					break;
 				}
 			}
@@ -732,10 +732,10 @@ namespace GoogleARCore.Examples.HelloAR {
 				else if (touch.phase == TouchPhase.Moved) {
 					if (Input.touchCount == 1 && arObject != null) {
 						// Store the finger movement since the last frame.
-						startFingerPos = touch.deltaPosition;
+						fingerMovement = touch.deltaPosition;
 
 						// Used to rotate the object while touching it.
-						arObject.transform.Rotate(new Vector3(0, -startFingerPos.x, startFingerPos.z * 0.5f) * 0.5f, Space.World);
+						arObject.transform.Rotate(new Vector3(0, -fingerMovement.x, fingerMovement.z * 0.5f) * 0.5f, Space.World);
 					}
 				}
 			}
@@ -971,8 +971,8 @@ namespace GoogleARCore.Examples.HelloAR {
 			AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			activityContext = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-			AndroidJavaClass ToastMessage = new AndroidJavaClass("com.telteza.kidsar.utils.ShowButtons");
-			buttonsObject = ToastMessage.CallStatic<AndroidJavaObject>("instance");
+			AndroidJavaClass ShowButtonsClass = new AndroidJavaClass("com.telteza.kidsar.utils.ShowButtons");
+			buttonsObject = ShowButtonsClass.CallStatic<AndroidJavaObject>("instance");
 			buttonsObject.Call("setContext", activityContext);
 
 			activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() => {
