@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, through the controller in the example's scene, then the rules the jobs rest on.
+// What the controller does, one test each, through the controller in the example's scene, then the rules it rests on.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -11,7 +11,7 @@ using Xunit;
 // The engine's stand-in is one world: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class AnimalPlacerControllerTests {
 	readonly Host host = new Host();
 
 	// Chooses the animal and taps the screen at height y; the screen's centre is on the floor, 2.4 m away.
