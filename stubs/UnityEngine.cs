@@ -155,7 +155,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach (Animator animator in Active<Animator>().Where(a => a.enabled)) {
-				animator.normalizedTime += deltaTime * animator.speed / animator.clipLength;
+				animator.normalizedTime += deltaTime * animator.speed;
 			}
 			Input.touches = new Touch[0];
 			Input.keys.Clear();
@@ -306,11 +306,9 @@ namespace UnityEngine {
 		public bool enabled = true;
 	}
 
-	// One clip, whose normalised time advances with frame time × speed ÷ clip length while enabled.
+	// One clip, a second long, whose normalised time advances with frame time × speed while enabled.
 	public class Animator : Behaviour {
 		public float speed = 1;
-		// The clip's length in seconds.
-		public float clipLength = 1;
 		internal float normalizedTime;
 
 		public void Rebind() {
